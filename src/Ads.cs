@@ -579,7 +579,7 @@ public class Ads : MonoBehaviour {
     }
 
     // banner
-    private void RequestBanner()
+    public void RequestBanner()
     {
         string adUnitId = AdmobID_Banner_Android;
         // Create a smart banner at the bottom of the screen.
