@@ -18,7 +18,7 @@ namespace UnityEngine
         private static readonly List<MonoBehaviour> components = new List<MonoBehaviour>();
         private static readonly List<(MonoBehaviour owner, float due, Action action)> pending = new List<(MonoBehaviour, float, Action)>();
 
-        public static float time { get; private set; }
+        private static float time;
 
         // True while an Invoke, a coroutine step or a Start is still to run.
         public static bool Busy
