@@ -132,11 +132,8 @@ public class Ads : MonoBehaviour {
     }
     private void InitUnityAds()
     {
-        var androidGameId = UnityID_Android;
-        string gameId = null;
-
         // Android
-        gameId = androidGameId;
+        string gameId = UnityID_Android;
 
         if (string.IsNullOrEmpty(gameId))
         {
